@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ButtonAudio : MonoBehaviour
+{
+  public AudioClip clip;
+
+  public ButtonAudio()
+  {
+  }
+
+  /// <summary>
+  /// Hook this to a button's click event; it passes the assigned clip to FishMusic.Play.
+  /// </summary>
+  public void OnClick()
+  {
+    FishMusic.Play(this.clip);
+  }
+}
