@@ -157,6 +157,9 @@ public class BRAVOLIA_Loader : MonoBehaviour {
     /// </summary>
     public static void Compress(string src, string output)
     {
+        using (var input = System.IO.File.OpenRead(src))
+        using (var gzip = new System.IO.Compression.GZipStream(System.IO.File.Create(output), System.IO.Compression.CompressionMode.Compress))
+            input.CopyTo(gzip);
     }
     /// <summary>
     ///解壓縮檔案
@@ -166,6 +169,9 @@ public class BRAVOLIA_Loader : MonoBehaviour {
         if (!canDecompress)
             return false;
 
+        using (var gzip = new System.IO.Compression.GZipStream(System.IO.File.OpenRead(src), System.IO.Compression.CompressionMode.Decompress))
+        using (var file = System.IO.File.Create(output))
+            gzip.CopyTo(file);
         return true;
     }
     void Awake () {

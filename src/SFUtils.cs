@@ -242,6 +242,19 @@ public static class SFUtils
   public static T[] TSV_2_List<T>(string data, Func<string[], T> converter) where T : class
   {
     List<T> objList = new List<T>();
+    if (string.IsNullOrEmpty(data))
+      return objList.ToArray();
+    string[] strArray = data.Split('\n');
+    for (int index = 1; index < strArray.Length; ++index)
+    {
+      string str = strArray[index].Trim();
+      if (!string.IsNullOrEmpty(str))
+      {
+        T obj = converter(str.Split('\t'));
+        if (obj != null)
+          objList.Add(obj);
+      }
+    }
     return objList.ToArray();
   }
 

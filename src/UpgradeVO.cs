@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class UpgradeVO
+{
+  public long value;
+  public long price;
+}
