@@ -141,6 +141,5 @@ namespace UnityEngine
         }
 
         public static void LogWarning(object message) => Log("Warning: " + message);
-        public static void LogError(object message) => Log("Error: " + message);
     }
 }

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -209,11 +209,7 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : value - _parent.position; }
         }
 
-        public Transform parent
-        {
-            get { return _parent; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent => _parent;
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -272,7 +268,8 @@ namespace UnityEngine
                 awoken = true;
                 Call("Awake");
             }
-            if (m_Enabled && awoken)
+            // A behaviour destroyed in its Awake gets no OnEnable.
+            if (m_Enabled && awoken && this)
                 Call(on ? "OnEnable" : "OnDisable");
         }
 
