@@ -175,6 +175,11 @@ public class BRAVOLIA_Loader : MonoBehaviour {
         return true;
     }
     void Awake () {
+        // A second loader removes only its own component; its GameObject stays.
+        if(_api && _api != this){
+            DestroyImmediate(this);
+            return;
+        }
         if (config != null) {
             T70L_AssetUpdater.config = config.urlConfig;
         }
@@ -184,11 +189,6 @@ public class BRAVOLIA_Loader : MonoBehaviour {
         }
 
         
-        // A second loader removes only its own component; its GameObject stays.
-        if(_api && _api != this){
-            DestroyImmediate(this);
-            return;
-        }
         _api = this;
 		Initialize();
 	}

@@ -92,7 +92,7 @@ public class Economy
       Economy.LoadFile();
     for (int index = 0; index < Economy._api.fishes.Length; ++index)
     {
-      if (Economy._api.fishes[index].type == fishType)
+      if (Economy._api.fishes[index] != null && Economy._api.fishes[index].type == fishType)
         return Economy._api.fishes[index];
     }
     return (FishVO) null;

@@ -76,7 +76,7 @@ public class SeaLevel : MonoBehaviour, IRecycleLVItem
         }
     }
 
-	private void Destroy() {
+	private void OnDestroy() {
 		ReturnFish();
 	}
 }

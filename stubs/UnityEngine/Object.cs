@@ -50,10 +50,10 @@ namespace UnityEngine
                 return;
             if (obj is GameObject go)
             {
-                foreach (var child in go.transform.children.ToArray())
-                    DestroyImmediate(child.gameObject);
                 foreach (var c in go.components.ToArray())
                     if (c is Behaviour) DestroyImmediate(c); else c.destroyed = true;
+                foreach (var child in go.transform.children.ToArray())
+                    DestroyImmediate(child.gameObject);
                 go.transform.parent?.children.Remove(go.transform);
             }
             else if (obj is Behaviour b)

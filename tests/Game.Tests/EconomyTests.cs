@@ -14,7 +14,7 @@ public class EconomyTests
         Assert.Equal(480, Economy.GetFishValueAtDepth(3, FishCategory.Golden));
         Assert.Equal(800, Economy.GetFishValueAtDepth(3, FishCategory.Special));
         Assert.Equal("Golden fish 13", Economy.GetFish(13).name);
-        Assert.Null(Economy.GetFish(99));
+        Assert.Null(Economy.GetFish(99)); // Fish.txt ends with a newline, so its table ends with an empty slot
         Assert.Equal(16, Economy.GetDepth(6).goldenId);
     }
 
