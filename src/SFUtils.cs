@@ -24,7 +24,7 @@ public static class SFUtils
   /// Uses group separators and no currency symbol, e.g. 1234567 becomes "1,234,567" in a culture
   /// that groups with commas.
   /// </summary>
-  public static string FormatNumber(long value) => SFUtils.FormatMoney(value, "{0:N0}");
+  public static string FormatNumber(long value) => FormatMoney(value, "{0:N0}");
 
   public static long CurrentEpoch
   {
@@ -37,33 +37,33 @@ public static class SFUtils
   /// </summary>
   public static string FormatMoney(long value, string template = "{0:C0}")
   {
-    string str = string.Format(template, (object) value);
-    if (!SFUtils.REDUCE_MONEY_TEXT)
+    string str = string.Format(template, value);
+    if (!REDUCE_MONEY_TEXT)
       return str;
-    if (value > 1000000000000000000L)
+    if (value > PENTILLION)
     {
-      value /= 1000000000000000L;
-      return string.Format("{0} <color={1}><size=30>{2}</size></color>", (object) str, (object) "#5555FF", (object) "Q");
+      value /= QUADRILLION;
+      return string.Format(MONEY_TEXT_TEMPLATE, str, "#5555FF", "Q");
     }
-    if (value > 1000000000000000L)
+    if (value > QUADRILLION)
     {
-      value /= 1000000000000L;
-      return string.Format("{0} <color={1}><size=30>{2}</size></color>", (object) str, (object) "#5555FF", (object) "T");
+      value /= TRILLION;
+      return string.Format(MONEY_TEXT_TEMPLATE, str, "#5555FF", "T");
     }
-    if (value > 1000000000000L)
+    if (value > TRILLION)
     {
-      value /= 1000000000L;
-      return string.Format("{0} <color={1}><size=30>{2}</size></color>", (object) str, (object) "#5555FF", (object) "B");
+      value /= BILLION;
+      return string.Format(MONEY_TEXT_TEMPLATE, str, "#5555FF", "B");
     }
-    if (value > 1000000000L)
+    if (value > BILLION)
     {
-      value /= 1000000L;
-      return string.Format("{0} <color={1}><size=30>{2}</size></color>", (object) str, (object) "#5555FF", (object) "M");
+      value /= MILLION;
+      return string.Format(MONEY_TEXT_TEMPLATE, str, "#5555FF", "M");
     }
-    if (value <= 1000000L)
+    if (value <= MILLION)
       return str;
-    value /= 1000L;
-    return string.Format("{0} <color={1}><size=30>{2}</size></color>", (object) str, (object) "#5555FF", (object) "K");
+    value /= THOUSAND;
+    return string.Format(MONEY_TEXT_TEMPLATE, str, "#5555FF", "K");
   }
 
   public static int PlayerMaxDepth
@@ -98,10 +98,10 @@ public static class SFUtils
   /// </summary>
   public static bool CanUpgrade(UpgradeType type)
   {
-    if (SFUtils.IsUpgradeMax(type))
+    if (IsUpgradeMax(type))
       return false;
-    UpgradeVO upgradeVo = SFUtils.GetUpgradeVO(type);
-    return upgradeVo != null && (long) Player.Api.Money >= upgradeVo.price;
+    UpgradeVO upgradeVo = GetUpgradeVO(type);
+    return upgradeVo != null && Player.Api.Money >= upgradeVo.price;
   }
 
   /// <summary>
@@ -123,7 +123,7 @@ public static class SFUtils
       case UpgradeType.OFFLINE:
         return api.OfflineIndex >= global.MAX_OFFLINE;
       default:
-        Debug.LogWarning((object) ("Unsupported UpgradeType: " + (object) type));
+        Debug.LogWarning("Unsupported UpgradeType: " + type);
         return false;
     }
   }
@@ -133,12 +133,12 @@ public static class SFUtils
   /// </summary>
   public static long GetUpgradePrice(UpgradeType type)
   {
-    return SFUtils.GetUpgradeVO(type).price;
+    return GetUpgradeVO(type).price;
   }
 
   public static long GetUpgradeValue(UpgradeType type)
   {
-    return SFUtils.GetUpgradeVO(type).value;
+    return GetUpgradeVO(type).value;
   }
 
   /// <summary>
@@ -147,17 +147,17 @@ public static class SFUtils
   /// </summary>
   public static UpgradeVO GetUpgradeVO(UpgradeType type, bool next = false)
   {
-    Economy api1 = Economy.Api;
-    Player api2 = Player.Api;
+    Economy economy = Economy.Api;
+    Player player = Player.Api;
     int offset = next ? 1 : 0;
     switch (type)
     {
       case UpgradeType.NET:
-        return api1.NetInfos[api2.NetIndex + offset];
+        return economy.NetInfos[player.NetIndex + offset];
       case UpgradeType.DEPTH:
-        return api1.DepthInfos[api2.DepthIndex + offset];
+        return economy.DepthInfos[player.DepthIndex + offset];
       default:
-        return api1.OfflineInfos[api2.OfflineIndex + offset];
+        return economy.OfflineInfos[player.OfflineIndex + offset];
     }
   }
 
@@ -168,9 +168,9 @@ public static class SFUtils
   public static bool Upgrade(UpgradeType type)
   {
     Player api = Player.Api;
-    UpgradeVO upgradeVo = SFUtils.GetUpgradeVO(type);
+    UpgradeVO upgradeVo = GetUpgradeVO(type);
     // Each charge sits inside its case, so an unsupported type deducts nothing.
-    if ((long) api.Money < upgradeVo.price)
+    if (api.Money < upgradeVo.price)
       return false;
     switch (type)
     {
@@ -187,7 +187,7 @@ public static class SFUtils
         ++api.OfflineIndex;
         return true;
       default:
-        Debug.LogWarning((object) ("Unsupported Upgrade Type: " + (object) type));
+        Debug.LogWarning("Unsupported Upgrade Type: " + type);
         return false;
     }
   }
@@ -204,7 +204,7 @@ public static class SFUtils
     string value;
     if (!dict.TryGetValue(key, out value))
       return target;
-    target = SFUtils.Parse<T>(value, target);
+    target = Parse<T>(value, target);
     return target;
   }
 
@@ -218,22 +218,22 @@ public static class SFUtils
     Dictionary<string, string> dictionary = new Dictionary<string, string>();
     if (string.IsNullOrEmpty(data))
       return dictionary;
-    string[] strArray = data.Split('\n');
-    int length = strArray.Length;
+    string[] lines = data.Split('\n');
+    int length = lines.Length;
     for (int index = 1; index < length; ++index)
     {
-      string str = strArray[index].Trim();
-      if (!string.IsNullOrEmpty(str))
+      string line = lines[index].Trim();
+      if (!string.IsNullOrEmpty(line))
       {
-        string[] array = str.Split('\t');
-        if (array.Length < 2)
-          Debug.LogWarning((object) ("Invalid line value - must contains data in 2 column:\n" + str));
-        else if (string.IsNullOrEmpty(array[0]))
-          Debug.LogWarning((object) ("Invalid key found at line " + (object) index));
-        else if (dictionary.ContainsKey(array[0]))
-          Debug.LogWarning((object) ("Duplicated key found at line " + (object) index + " : " + array[0]));
+        string[] columns = line.Split('\t');
+        if (columns.Length < 2)
+          Debug.LogWarning("Invalid line value - must contains data in 2 column:\n" + line);
+        else if (string.IsNullOrEmpty(columns[0]))
+          Debug.LogWarning("Invalid key found at line " + index);
+        else if (dictionary.ContainsKey(columns[0]))
+          Debug.LogWarning("Duplicated key found at line " + index + " : " + columns[0]);
         else
-          dictionary.Add(array[0], array[1]);
+          dictionary.Add(columns[0], columns[1]);
       }
     }
     return dictionary;
@@ -244,13 +244,13 @@ public static class SFUtils
     List<T> objList = new List<T>();
     if (string.IsNullOrEmpty(data))
       return objList.ToArray();
-    string[] strArray = data.Split('\n');
-    for (int index = 1; index < strArray.Length; ++index)
+    string[] lines = data.Split('\n');
+    for (int index = 1; index < lines.Length; ++index)
     {
-      string str = strArray[index].Trim();
-      if (!string.IsNullOrEmpty(str))
+      string line = lines[index].Trim();
+      if (!string.IsNullOrEmpty(line))
       {
-        T obj = converter(str.Split('\t'));
+        T obj = converter(line.Split('\t'));
         if (obj != null)
           objList.Add(obj);
       }
@@ -270,68 +270,68 @@ public static class SFUtils
   /// </summary>
   public static T Parse<T>(this string value, T defaultValue)
   {
-    Type c = typeof (T);
+    Type type = typeof (T);
     if (string.IsNullOrEmpty(value))
     {
-      Debug.LogWarning((object) ("Parse fail! - value should not be null or empty! - type: " + (object) c));
+      Debug.LogWarning("Parse fail! - value should not be null or empty! - type: " + type);
       return defaultValue;
     }
-    if (c == typeof (string))
+    if (type == typeof (string))
       return (T) (object) value;
-    if (c == typeof (int))
+    if (type == typeof (int))
     {
       int result;
       if (int.TryParse(value, out result))
         return (T) (object) result;
-      Debug.LogWarning((object) ("Parse fail! - invalid value " + value + " of type " + (object) c));
+      Debug.LogWarning("Parse fail! - invalid value " + value + " of type " + type);
       return defaultValue;
     }
-    if (c == typeof (uint))
+    if (type == typeof (uint))
     {
       uint result;
       if (uint.TryParse(value, out result))
         return (T) (object) result;
-      Debug.LogWarning((object) ("Parse fail! - invalid value " + value + " of type " + (object) c));
+      Debug.LogWarning("Parse fail! - invalid value " + value + " of type " + type);
       return defaultValue;
     }
-    if (c == typeof (long))
+    if (type == typeof (long))
     {
       long result;
       if (long.TryParse(value, out result))
         return (T) (object) result;
-      Debug.LogWarning((object) ("Parse fail! - invalid value " + value + " of type " + (object) c));
+      Debug.LogWarning("Parse fail! - invalid value " + value + " of type " + type);
       return defaultValue;
     }
-    if (c == typeof (ulong))
+    if (type == typeof (ulong))
     {
       ulong result;
       if (ulong.TryParse(value, out result))
         return (T) (object) result;
-      Debug.LogWarning((object) ("Parse fail! - invalid value " + value + " of type " + (object) c));
+      Debug.LogWarning("Parse fail! - invalid value " + value + " of type " + type);
       return defaultValue;
     }
-    if (c == typeof (float))
+    if (type == typeof (float))
     {
       float result;
       if (float.TryParse(value, out result))
         return (T) (object) result;
-      Debug.LogWarning((object) ("Parse fail! - invalid value " + value + " of type " + (object) c));
+      Debug.LogWarning("Parse fail! - invalid value " + value + " of type " + type);
       return defaultValue;
     }
-    if (c == typeof (double))
+    if (type == typeof (double))
     {
       double result;
       if (double.TryParse(value, out result))
         return (T) (object) result;
-      Debug.LogWarning((object) ("Parse fail! - invalid value " + value + " of type " + (object) c));
+      Debug.LogWarning("Parse fail! - invalid value " + value + " of type " + type);
       return defaultValue;
     }
-    if (!(c == typeof (Decimal)))
+    if (!(type == typeof (Decimal)))
       return defaultValue;
-    Decimal result1;
-    if (Decimal.TryParse(value, out result1))
-      return (T) (object) result1;
-    Debug.LogWarning((object) ("Parse fail! - invalid value " + value + " of type " + (object) c));
+    Decimal decimalResult;
+    if (Decimal.TryParse(value, out decimalResult))
+      return (T) (object) decimalResult;
+    Debug.LogWarning("Parse fail! - invalid value " + value + " of type " + type);
     return defaultValue;
   }
 
@@ -343,7 +343,7 @@ public static class SFUtils
     string persistentDataPath = Application.persistentDataPath;
     if (createFolder && !Directory.Exists(persistentDataPath))
       Directory.CreateDirectory(persistentDataPath);
-    return string.Format("{0}/{1}", (object) persistentDataPath, (object) fileName);
+    return string.Format("{0}/{1}", persistentDataPath, fileName);
   }
 
   public static byte[] InlineEncrypt(byte[] source) => source;
@@ -356,15 +356,15 @@ public static class SFUtils
   /// </summary>
   public static bool WriteToFile<T>(T data, string fileName) where T : class, new()
   {
-    string persistentFilePath = SFUtils.GetPersistentFilePath(fileName);
-    byte[] bytes = Encoding.UTF8.GetBytes(JsonUtility.ToJson((object) data));
+    string persistentFilePath = GetPersistentFilePath(fileName);
+    byte[] bytes = Encoding.UTF8.GetBytes(JsonUtility.ToJson(data));
     try
     {
-      File.WriteAllBytes(persistentFilePath, SFUtils.InlineEncrypt(bytes));
+      File.WriteAllBytes(persistentFilePath, InlineEncrypt(bytes));
     }
     catch (Exception ex)
     {
-      Debug.LogWarning((object) ("File existed but can not read: " + persistentFilePath + "\n" + (object) ex));
+      Debug.LogWarning("File existed but can not read: " + persistentFilePath + "\n" + ex);
       return false;
     }
     return true;
@@ -377,27 +377,27 @@ public static class SFUtils
   /// </summary>
   public static T ReadFromFile<T>(string fileName) where T : class, new()
   {
-    string persistentFilePath = SFUtils.GetPersistentFilePath(fileName);
+    string persistentFilePath = GetPersistentFilePath(fileName);
     if (!File.Exists(persistentFilePath))
       return default (T);
-    byte[] bytes = (byte[]) null;
+    byte[] bytes = null;
     try
     {
       bytes = File.ReadAllBytes(persistentFilePath);
     }
     catch (Exception ex)
     {
-      Debug.LogWarning((object) ("File existed but can not read: " + persistentFilePath + "\n" + (object) ex));
+      Debug.LogWarning("File existed but can not read: " + persistentFilePath + "\n" + ex);
       return default (T);
     }
-    string json = (string) null;
+    string json = null;
     try
     {
-      json = Encoding.UTF8.GetString(SFUtils.InlineDecrypt(bytes));
+      json = Encoding.UTF8.GetString(InlineDecrypt(bytes));
     }
     catch (Exception ex)
     {
-      Debug.LogWarning((object) ("File content error - invalid UTF8-Encoding: " + persistentFilePath + "\n" + (object) ex));
+      Debug.LogWarning("File content error - invalid UTF8-Encoding: " + persistentFilePath + "\n" + ex);
       return default (T);
     }
     try
@@ -406,7 +406,7 @@ public static class SFUtils
     }
     catch (Exception ex)
     {
-      Debug.LogWarning((object) ("JSON Parse error: " + persistentFilePath + "\n" + (object) ex));
+      Debug.LogWarning("JSON Parse error: " + persistentFilePath + "\n" + ex);
       return default (T);
     }
   }
