@@ -22,7 +22,7 @@ public class Economy
   /// <summary>
   /// The first access loads all tables synchronously from Resources.
   /// </summary>
-  public static Economy Api => Economy._api ?? Economy.LoadFile();
+  public static Economy Api => _api ?? LoadFile();
 
   /// <summary>
   /// Also triggers loading. It is true once all four loaders have run, even if some rows failed to
@@ -32,9 +32,9 @@ public class Economy
   {
     get
     {
-      if (Economy._api == null)
-        Economy.LoadFile();
-      return Economy._loadedCount >= 4;
+      if (_api == null)
+        LoadFile();
+      return _loadedCount >= _maxCount;
     }
   }
 
@@ -44,22 +44,22 @@ public class Economy
   /// </summary>
   private static Economy LoadFile()
   {
-    if (Economy._api != null)
-      return Economy._api;
-    Economy._api = new Economy();
-    Economy._loadedCount = 0;
-    Economy._api.DepthTSV(Resources.Load<TextAsset>("Depth").text, false);
-    Economy._api.FishTSV(Resources.Load<TextAsset>("Fish").text, false);
-    Economy._api.UpgradeTSV(Resources.Load<TextAsset>("Upgrade").text, false);
-    Economy._api.GlobalTSV(Resources.Load<TextAsset>("Global").text, false);
-    return Economy._api;
+    if (_api != null)
+      return _api;
+    _api = new Economy();
+    _loadedCount = 0;
+    _api.DepthTSV(Resources.Load<TextAsset>("Depth").text, false);
+    _api.FishTSV(Resources.Load<TextAsset>("Fish").text, false);
+    _api.UpgradeTSV(Resources.Load<TextAsset>("Upgrade").text, false);
+    _api.GlobalTSV(Resources.Load<TextAsset>("Global").text, false);
+    return _api;
   }
 
   public static int GetFishMultiplier(FishCategory cat)
   {
-    if (Economy._api == null)
-      Economy.LoadFile();
-    GlobalVO global = Economy.Api.global;
+    if (_api == null)
+      LoadFile();
+    GlobalVO global = Api.global;
     switch (cat)
     {
       case FishCategory.Golden:
@@ -78,9 +78,9 @@ public class Economy
   /// </summary>
   public static long GetFishValueAtDepth(int depthIndex, FishCategory cat)
   {
-    if (Economy._api == null)
-      Economy.LoadFile();
-    return Economy._api.depths[depthIndex].normalValue * (long) Economy.GetFishMultiplier(cat);
+    if (_api == null)
+      LoadFile();
+    return _api.depths[depthIndex].normalValue * GetFishMultiplier(cat);
   }
 
   /// <summary>
@@ -88,21 +88,21 @@ public class Economy
   /// </summary>
   public static FishVO GetFish(int fishType)
   {
-    if (Economy._api == null)
-      Economy.LoadFile();
-    for (int index = 0; index < Economy._api.fishes.Length; ++index)
+    if (_api == null)
+      LoadFile();
+    for (int index = 0; index < _api.fishes.Length; ++index)
     {
-      if (Economy._api.fishes[index] != null && Economy._api.fishes[index].type == fishType)
-        return Economy._api.fishes[index];
+      if (_api.fishes[index] != null && _api.fishes[index].type == fishType)
+        return _api.fishes[index];
     }
-    return (FishVO) null;
+    return null;
   }
 
   /// <summary>
   /// Unlike the other accessors this does not trigger loading, so Api or isReady must have run
   /// first.
   /// </summary>
-  public static DepthVO GetDepth(int depthID) => Economy._api.depths[depthID];
+  public static DepthVO GetDepth(int depthID) => _api.depths[depthID];
 
   /// <summary>
   /// Skips the header row. Columns 1 to 6 hold value/price pairs for net, depth and offline, and
@@ -110,7 +110,7 @@ public class Economy
   /// slots. A row with too few columns throws, logs, and keeps the rows built before the failing
   /// column.
   /// </summary>
-  private void UpgradeTSV(string data, bool overwriteReources = false)
+  private void UpgradeTSV(string data, bool overwriteResources = false)
   {
     string[] strArray = data.Split('\n');
     int length = strArray.Length;
@@ -143,14 +143,14 @@ public class Economy
         }
         catch (Exception ex)
         {
-          Debug.LogWarning((object) ("Parse error: " + (object) ex + "\n" + strArray[index]));
+          Debug.LogWarning("Parse error: " + ex + "\n" + strArray[index]);
         }
       }
     }
-    ++Economy._loadedCount;
+    ++_loadedCount;
   }
 
-  private void FishTSV(string data, bool overwriteReources = false)
+  private void FishTSV(string data, bool overwriteResources = false)
   {
     string[] strArray = data.Split('\n');
     int length = strArray.Length;
@@ -162,10 +162,10 @@ public class Economy
       if (!string.IsNullOrEmpty(str))
         this.fishes[index - 1] = new FishVO().ReadTSV(str);
     }
-    ++Economy._loadedCount;
+    ++_loadedCount;
   }
 
-  private void DepthTSV(string data, bool overwriteReources = false)
+  private void DepthTSV(string data, bool overwriteResources = false)
   {
     string[] strArray = data.Split('\n');
     int length = strArray.Length;
@@ -178,13 +178,13 @@ public class Economy
       if (!string.IsNullOrEmpty(str))
         this.depths[index - 1] = new DepthVO().ReadTSV(str);
     }
-    ++Economy._loadedCount;
+    ++_loadedCount;
   }
 
-  private void GlobalTSV(string data, bool overwriteReources = false)
+  private void GlobalTSV(string data, bool overwriteResources = false)
   {
     // Uses the key/value format, and keys missing from the table keep their zero defaults.
     this.global = new GlobalVO().ReadTSV(data);
-    ++Economy._loadedCount;
+    ++_loadedCount;
   }
 }
