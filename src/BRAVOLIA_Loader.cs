@@ -228,16 +228,16 @@ public class BRAVOLIA_Loader : MonoBehaviour {
 			{
 				// Free slots this frame, e.g. maxLoaders 4 with 1 updating and 2 loading starts 1.
 				// A maxLoaders of 0 or less allows 10 per frame.
-				var res = config.maxLoaders > 0 ? config.maxLoaders - updateList.Count - loadingList.Count : 10;
-				CheckStartLoad(res);
+				var freeSlots = config.maxLoaders > 0 ? config.maxLoaders - updateList.Count - loadingList.Count : 10;
+				CheckStartLoad(freeSlots);
 			}			
 
 			counter++;
 			// Iterates a copy so routines added or removed during this pass don't break the loop.
-			var lis = new List<T70L_Routine>();
-			lis.AddRange(routines);
-			for(var i = 0; i < lis.Count; i++) {
-				var r = lis[i];
+			var snapshot = new List<T70L_Routine>();
+			snapshot.AddRange(routines);
+			for(var i = 0; i < snapshot.Count; i++) {
+				var r = snapshot[i];
 
 				// Ended routines still in the list are skipped.
 				if(r._ended) {
@@ -381,26 +381,26 @@ public class BRAVOLIA_Loader : MonoBehaviour {
 			pending.RemoveAt(i);
 		}
 		if (sort) {
-			queue.Sort((item2, item1) => {
-			    return item2.priority.CompareTo(item1.priority);
+			queue.Sort((item1, item2) => {
+			    return item1.priority.CompareTo(item2.priority);
 			});
 		}
-		var creur = new List<T70L_Asset>(); // copy src
-		var srcur = new List<T70L_Asset>(); // adapt to copy
+		var copies = new List<T70L_Asset>(); // queued requests of an id already loaded
+		var sources = new List<T70L_Asset>(); // the loaded asset each copy takes its result from
 		for(var i = queue.Count - 1; i >= 0; i--) {
 			var asset = queue[i];
 			// Invalid duplicates stay queued and load on their own.
 			if(ValidateGlobalId(asset) == T70L_GlobalId.Valid) {
-				creur.Add(asset);
-				srcur.Add(map[asset.globalId]);
+				copies.Add(asset);
+				sources.Add(map[asset.globalId]);
 				queue.RemoveAt(i);
 			}
 		}
 
 		// Bridging runs after the scan, so callbacks fire only once the queue is trimmed.
-		for(var i = 0; i < creur.Count; i++) {
-			var c = creur[i];
-			var r = srcur[i];
+		for(var i = 0; i < copies.Count; i++) {
+			var c = copies[i];
+			var r = sources[i];
 			BridgeLoad(c, r);
 		}
 	}
@@ -421,10 +421,10 @@ public class BRAVOLIA_Loader : MonoBehaviour {
 		return asset;
 	}
 
-	public void SetConfig(T70L_Config r2Config, 
+	public void SetConfig(T70L_Config newConfig, 
 	                      bool applyAssetUpdater = true
 	) {
-		this.config = r2Config;
+		this.config = newConfig;
 		// With false, the updater keeps its current URL config.
 		if(applyAssetUpdater) {
 
