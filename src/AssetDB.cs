@@ -13,7 +13,7 @@ public class AssetDB : ScriptableObject
   public static AssetDB Api
   {
     // Loaded once from a Resources asset named AssetDB, then cached.
-    get => AssetDB._api ?? (AssetDB._api = Resources.Load<AssetDB>("AssetDB"));
+    get => _api ?? (_api = Resources.Load<AssetDB>("AssetDB"));
   }
 
   /// <summary>
@@ -22,8 +22,7 @@ public class AssetDB : ScriptableObject
   /// </summary>
   internal Sprite GetFishSprite(Sprite[] arr, int fishId, FishCategory cat)
   {
-    int length = arr.Length;
-    return arr[(fishId - 1) % length];
+    return arr[(fishId - 1) % arr.Length];
   }
 
   public Sprite GetFishSprite(int fishId, FishCategory category)
@@ -38,7 +37,7 @@ public class AssetDB : ScriptableObject
         return this.GetFishSprite(this.specialFishes, fishId, category);
       default:
         // An unknown category yields null.
-        return (Sprite) null;
+        return null;
     }
   }
 }

@@ -4,10 +4,6 @@ public class ButtonAudio : MonoBehaviour
 {
   public AudioClip clip;
 
-  public ButtonAudio()
-  {
-  }
-
   /// <summary>
   /// Hook this to a button's click event; it passes the assigned clip to FishMusic.Play.
   /// </summary>

@@ -23,7 +23,7 @@ public class DepthVO
     string[] strArray = data.Split('\t');
     if (strArray.Length < 9)
     {
-      Debug.LogWarning((object) ("Invalid line data: " + data));
+      Debug.LogWarning("Invalid line data: " + data);
       return this;
     }
     this.normalId = strArray[2].Parse<int>();

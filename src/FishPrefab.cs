@@ -8,10 +8,6 @@ public class FishPrefab : MonoBehaviour
   public FishCategory _fishCateogry;
   public Image fishImage;
 
-  public FishPrefab()
-  {
-  }
-
   public virtual int FishType
   {
     get => this._fishType;
@@ -29,7 +25,7 @@ public class FishPrefab : MonoBehaviour
   {
     // Without an image there is nothing to update. SetNativeSize then resizes the image to the new
     // sprite.
-    if ((Object) this.fishImage == (Object) null)
+    if (this.fishImage == null)
       return;
     this.fishImage.sprite = AssetDB.Api.GetFishSprite(this._fishType, this._fishCateogry);
     this.fishImage.SetNativeSize();

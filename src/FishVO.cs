@@ -22,7 +22,7 @@ public class FishVO
     string[] strArray = data.Split('\t');
     if (strArray.Length < 6)
     {
-      Debug.LogWarning((object) ("Invalid line data: " + data));
+      Debug.LogWarning("Invalid line data: " + data);
       return this;
     }
     this.type = strArray[0].Parse<int>();

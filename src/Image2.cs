@@ -6,7 +6,4 @@ using UnityEngine.UI;
 /// </summary>
 public class Image2 : Image
 {
-  public Image2()
-  {
-  }
 }

@@ -31,7 +31,7 @@ public class OfflineData
     get
     {
       if (this.lastActionTS == 0L)
-        this.lastActionTS = (long) PlayerPrefs.GetInt("offline.data", (int) SFUtils.CurrentEpoch);
+        this.lastActionTS = PlayerPrefs.GetInt("offline.data", (int) SFUtils.CurrentEpoch);
       long num = SFUtils.CurrentEpoch - this.lastActionTS;
       return num < 60L ? 0 : Mathf.Min(360, (int) (num / 60L));
     }
