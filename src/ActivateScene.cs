@@ -32,8 +32,6 @@ public class ActivateScene : MonoBehaviour
     {
         int counter = 0;
         int stopPer = 2;
-        int stop = 0;
-        float time = Time.realtimeSinceStartup;
 
         for (int i = 0; i < rootList.Length; ++i)
         {
@@ -54,9 +52,7 @@ public class ActivateScene : MonoBehaviour
                 // behaviours of all roots.
                 if (counter % stopPer == 0)
                 {
-                    stop++;
                     yield return null;
-                    time = Time.realtimeSinceStartup;
                 }
             }
 
@@ -73,9 +69,7 @@ public class ActivateScene : MonoBehaviour
 
                 if (counter % stopPer == 0)
                 {
-                    stop++;
                     yield return null;
-                    time = Time.realtimeSinceStartup;
                 }
             }
         }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Core;
 using UnityEngine;
 
 public static class DOTweenV2
@@ -13,11 +12,11 @@ public static class DOTweenV2
     float y,
     float duration)
   {
-    return DOTween.To((DOGetter<float>) (() => target.sizeDelta.y), (DOSetter<float>) (v =>
+    return DOTween.To(() => target.sizeDelta.y, v =>
     {
       Vector2 sizeDelta = target.sizeDelta;
       target.sizeDelta = new Vector2(sizeDelta.x, v);
-    }), y, duration);
+    }, y, duration);
   }
 
   public class OFloat

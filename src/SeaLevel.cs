@@ -35,7 +35,7 @@ public class SeaLevel : MonoBehaviour, IRecycleLVItem
 		// The height is split evenly between the two depths. For example, (1136 - 120) / 2 = 508,
 		// so depth 2n spawns in 60..568 and depth 2n+1 in 568..1076.
 		int minH = 60;
-		int maxH = 1136-2*minH;
+		int maxH = SFUtils.SCREEN_HEIGHT-2*minH;
         int h = maxH / levelPerBoard;
         int minGround = minH;
         for (int depth = depthMin; depth < depthMax; depth++) {

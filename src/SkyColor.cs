@@ -24,6 +24,6 @@ public class SkyColor : MonoBehaviour {
         
         // The delay of 0.8 seconds lets the Sky_color effect play before the sky fades to the new
         // colour over 0.2 seconds.
-        DOTweenModuleUI.DOColor(g, c, 0.2f).SetDelay(0.8f);
+        g.DOColor(c, 0.2f).SetDelay(0.8f);
     }
 }
