@@ -18,6 +18,6 @@ public class Fish : FishPrefab
     this.depth = depth;
     this.isDead = false;
     this.transform.SetParent(parent, false);
-    this.transform.localPosition = new Vector3((float) Random.Range(0, SFUtils.SCREEN_WIDTH), (float) -Random.Range(hMin, hMax), 0f);
+    this.transform.localPosition = new Vector3(Random.Range(0, SFUtils.SCREEN_WIDTH), -Random.Range(hMin, hMax), 0f);
   }
 }

@@ -13,12 +13,12 @@ public class FishMusic : MonoBehaviour
   {
     get
     {
-      if (FishMusic._api)
-        return FishMusic._api;
+      if (_api)
+        return _api;
       GameObject go = new GameObject("~FishMusic");
-      FishMusic._api = go.AddComponent<FishMusic>();
+      _api = go.AddComponent<FishMusic>();
       Object.DontDestroyOnLoad(go);
-      return FishMusic._api;
+      return _api;
     }
   }
 
@@ -29,6 +29,6 @@ public class FishMusic : MonoBehaviour
 
   public static void Play(AudioClip clip)
   {
-    FishMusic.Api.source.PlayOneShot(clip);
+    Api.source.PlayOneShot(clip);
   }
 }

@@ -13,12 +13,12 @@ public class Player : MonoBehaviour
   {
     get
     {
-      if (Player._api)
-        return Player._api;
+      if (_api)
+        return _api;
       GameObject go = new GameObject("~Player");
-      Player._api = go.AddComponent<Player>();
+      _api = go.AddComponent<Player>();
       Object.DontDestroyOnLoad(go);
-      return Player._api;
+      return _api;
     }
   }
 
