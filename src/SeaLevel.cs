@@ -24,13 +24,13 @@ public class SeaLevel : MonoBehaviour, IRecycleLVItem
         // board empty.
         ReturnFish();
 
-        int depthIndex = lastIndex;
-        if (depthIndex < 0)
+        int boardIndex = lastIndex;
+        if (boardIndex < 0)
             return;
 
         int levelPerBoard = 2;
-        int depthMin = depthIndex * levelPerBoard;
-        int depthMax = (depthIndex + 1) * levelPerBoard;
+        int depthMin = boardIndex * levelPerBoard;
+        int depthMax = (boardIndex + 1) * levelPerBoard;
 
 		// The height is split evenly between the two depths. For example, (1136 - 120) / 2 = 508,
 		// so depth 2n spawns in 60..568 and depth 2n+1 in 568..1076.
